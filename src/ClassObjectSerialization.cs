@@ -27,6 +27,7 @@ namespace SerializationClassLibrary
             catch (Exception Exp)
             {
                 System.Console.WriteLine("Failed to serialize. Reason: " + Exp.Message);
+                throw;
             }
             finally
             {

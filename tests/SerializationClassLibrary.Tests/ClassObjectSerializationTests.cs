@@ -34,6 +34,7 @@ public class ClassObjectSerializationTests
             String[] Item = { "alpha", "beta" };
             Serializer.SerializeObjectToFile(FileName, Item);
             Assert.Equal(Item, Serializer.DeserializeObjectFromFile(FileName));
+            Assert.ThrowsAny<Exception>(() => Serializer.SerializeObjectToFile(FileName, new NotSerializable()));
         });
     }
 
